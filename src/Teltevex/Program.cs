@@ -56,9 +56,7 @@ namespace Teltevex
             Console.WriteLine(output);
             Console.ResetColor();
             Console.WriteLine("Помимо заплатки, будут записаны:");
-            // The first entry lists the fixed size field. Its address matches the patch offset
-            // shown, not the 0x204 where the size is written.
-            var foo = new[] { new { val = "размер патча", addr = 0x300 } }
+            var foo = new[] { new { val = "размер патча", addr = 0x204 } }
                         .Concat(pairs
                         .Select((v) => new { val = v.value.ToString("X" + v.size), addr = v.destination }));
             foreach (var bar in foo)
