@@ -20,16 +20,13 @@ namespace Teltevex.Tests
         private (int exitCode, string output) Run(params string[] args)
         {
             var program = Path.Combine(AppContext.BaseDirectory, "Teltevex.dll");
-            var start = new ProcessStartInfo("script")
+            var command = $"dotnet '{program}' {string.Join(" ", args)}";
+            var start = new ProcessStartInfo("script", new[] { "-qec", command, "/dev/null" })
             {
                 WorkingDirectory = folder,
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
             };
-            foreach (var arg in new[] { "-qec", $"dotnet '{program}' {string.Join(" ", args)}", "/dev/null" })
-            {
-                start.ArgumentList.Add(arg);
-            }
             using (var process = Process.Start(start))
             {
                 process.StandardInput.Write("\n");
