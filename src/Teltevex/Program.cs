@@ -56,18 +56,18 @@ namespace Teltevex
             Console.WriteLine(output);
             Console.ResetColor();
             Console.WriteLine("Помимо заплатки, будут записаны:");
-            var foo = new[] { new { val = "размер патча", addr = 0x204 } }
+            var entries = new[] { new { val = "размер патча", addr = 0x204 } }
                         .Concat(pairs
                         .Select((v) => new { val = v.value.ToString("X" + v.size), addr = v.destination }));
-            foreach (var bar in foo)
+            foreach (var entry in entries)
             {
                 Console.Write(" - ");
                 Console.ForegroundColor = ConsoleColor.Green;
-                Console.Write(bar.val);
+                Console.Write(entry.val);
                 Console.ResetColor();
                 Console.Write(" по адресу ");
                 Console.ForegroundColor = ConsoleColor.Cyan;
-                Console.Write(bar.addr.ToString("X4"));
+                Console.Write(entry.addr.ToString("X4"));
                 Console.ResetColor();
                 Console.WriteLine();
             }
