@@ -37,9 +37,9 @@ namespace Teltevex
             var pairs = args
               .Skip(3)
               .Select((a) => a.Split('-'))
-              .Select((aa) => new { value = int.Parse(aa[0], NumberStyles.HexNumber),
-                                    destination = int.Parse(aa[1], NumberStyles.HexNumber),
-                                    size = int.Parse(aa[2], NumberStyles.HexNumber) })
+              .Select((parts) => new { value = int.Parse(parts[0], NumberStyles.HexNumber),
+                                       destination = int.Parse(parts[1], NumberStyles.HexNumber),
+                                       size = int.Parse(parts[2], NumberStyles.HexNumber) })
               .ToList();
 
             Console.WriteLine();
